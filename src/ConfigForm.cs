@@ -347,9 +347,9 @@ namespace IAConfigTool
             if (succeeded)
             {
                 Logger.Instance.Log("SaveCompleted: save completed successfully");
-                // "HH" is a 24-hour clock and "tt" appends the AM/PM designator, giving for
-                // example "14:05:09 PM".
-                SavedTimeLabel.Text = "Save completed successfully on " + DateTime.Now.ToString("HH:mm:ss tt");
+                // "hh" is a 12-hour clock and "tt" appends the AM/PM designator, giving for
+                // example "02:05:09 PM".
+                SavedTimeLabel.Text = "Save completed successfully on " + DateTime.Now.ToString("hh:mm:ss tt");
                 MessageBox.Show("New modified MSI package was saved", MBtitle);
             }
             else
