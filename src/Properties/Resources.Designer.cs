@@ -9,12 +9,6 @@ namespace IAConfigTool.Properties
     {
         private static global::System.Resources.ResourceManager resourceMan;
 
-        private static global::System.Globalization.CultureInfo resourceCulture;
-
-        internal Resources()
-        {
-        }
-
         /// <summary>
         /// Returns the cached ResourceManager instance used by this class.
         /// </summary>
@@ -31,23 +25,13 @@ namespace IAConfigTool.Properties
         }
 
         /// <summary>
-        /// Overrides the current thread's CurrentUICulture property for all resource lookups using
-        /// this strongly typed resource class.
-        /// </summary>
-        internal static global::System.Globalization.CultureInfo Culture
-        {
-            get { return resourceCulture; }
-            set { resourceCulture = value; }
-        }
-
-        /// <summary>
         /// Looks up a localized resource of type System.Drawing.Bitmap.
         /// </summary>
         internal static System.Drawing.Bitmap ajax_loader
         {
             get
             {
-                object obj = ResourceManager.GetObject("ajax_loader", resourceCulture);
+                object obj = ResourceManager.GetObject("ajax_loader");
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
