@@ -175,6 +175,12 @@ namespace IAConfigTool
                                 // "a[\[]b[\]]", which installs as "a[b]".
                                 regValueString = Regex.Replace(regValueString, @"([\[\]])", @"[\$1]");//in case paranteses exists, they must be covered using []
                                 break;
+                            case RegistryValueKind.MultiString:
+                                // "[~]" separates the strings of a multi-string value, and one at
+                                // each end makes them replace any existing ones: "a", "b" become
+                                // "[~]a[~]b[~]". Brackets in each string are escaped as above.
+                                regValueString = "[~]" + String.Join("[~]", ((String[])value).Select(s => Regex.Replace(s, @"([\[\]])", @"[\$1]"))) + "[~]";
+                                break;
                         }
                     }
                 }
@@ -225,8 +231,11 @@ namespace IAConfigTool
             try
             {
                 // When the user saves over the source, no copy is made and the source file itself
-                // is edited. File.Delete does not throw if the target does not exist.
-                if (msiFilePath != savedMsiFilePath)
+                // is edited. The full paths are compared, and on Windows without regard to case, so
+                // that another spelling of the source is not deleted before it is copied.
+                // File.Delete does not throw if the target does not exist.
+                if (!String.Equals(Path.GetFullPath(msiFilePath), Path.GetFullPath(savedMsiFilePath),
+                    Environment.OSVersion.Platform == PlatformID.Win32NT ? StringComparison.OrdinalIgnoreCase : StringComparison.Ordinal))
                 {
                     File.Delete(savedMsiFilePath);
                     File.Copy(msiFilePath, savedMsiFilePath, true);
@@ -241,99 +250,110 @@ namespace IAConfigTool
                 this.Invoke(completedDelegate, false);
                 return;
             }
-            Logger.Instance.Log("ModifyPackage: new msi file created");
-            // The form is disabled during the save, so these choices cannot change while this
-            // runs.
-            if (per_user.Checked)
+            try
             {
-                // ALLUSERS=2 with MSIINSTALLPERUSER=1 asks Windows Installer for a per-user
-                // install.
-                modifier.SetProperty("ALLUSERS", "2");
-                modifier.SetProperty("INSTALLPERUSER", "1");
-                modifier.SetProperty("MSIINSTALLPERUSER", "1");
-            }
-            else
-            {
-                // The per-user properties are deleted so that values left by an earlier
-                // customization of the same package do not stay behind.
-                modifier.SetProperty("ALLUSERS", "1");
-                modifier.DeleteProperty("INSTALLPERUSER");
-                modifier.DeleteProperty("MSIINSTALLPERUSER");
-            }
-
-            // ADDLOCAL holds a comma-separated list of feature names, and each name must exist in
-            // the package's Feature table. PacketTagging is only added for the full agent.
-            if (LightAgent.Checked) // light agent
-            {
-                modifier.SetProperty("ADDLOCAL", "ClientFiles,NonMUH");
-            }
-            else if (FullAgent.Checked) // full agent
-            {
-                string addlocal_value = "ClientFiles,NonMUH,MADService";
-                if (PacketTagging_checkbox.Checked)
+                Logger.Instance.Log("ModifyPackage: new msi file created");
+                // The form is disabled during the save, so these choices cannot change while this
+                // runs.
+                if (per_user.Checked)
                 {
-                    addlocal_value += ",PacketTagging";
+                    // ALLUSERS=2 with MSIINSTALLPERUSER=1 asks Windows Installer for a per-user
+                    // install.
+                    modifier.SetProperty("ALLUSERS", "2");
+                    modifier.SetProperty("INSTALLPERUSER", "1");
+                    modifier.SetProperty("MSIINSTALLPERUSER", "1");
                 }
-                modifier.SetProperty("ADDLOCAL", addlocal_value);
-            }
-            else if (MUH.Checked) // MUH
-            {
-                modifier.SetProperty("ADDLOCAL", "ClientFiles,MultiUserHost,MADService");
-                // The terminal server variants also copy the shared secret values. Their log lines
-                // mask any value whose name starts with "SharedSecret".
-                saveAdditionalRegValues.Add("SharedSecret");
-                saveAdditionalRegValues.Add("SharedSecretBase64");
-            }
-            else if (MUH2.Checked) // MUH2
-            {
-                modifier.SetProperty("ADDLOCAL", "ClientFiles,MultiUserHost2,MADService");
-                saveAdditionalRegValues.Add("SharedSecret");
-                saveAdditionalRegValues.Add("SharedSecretBase64");
-            }            
-            // LIMITUI=1 limits the installer to basic UI, and ARPNOMODIFY=1 removes Modify from
-            // Add/Remove Programs. Deleting them returns to the package's default behaviour.
-            if (Basic_UI.Checked)
-            {
-                modifier.SetProperty("LIMITUI", "1");
-                modifier.SetProperty("ARPNOMODIFY", "1");
-            }
-            else
-            {
-                modifier.DeleteProperty("LIMITUI");
-                modifier.DeleteProperty("ARPNOMODIFY");
-            }
-            Logger.Instance.Log("ModifyPackage: all properties modified in a new msi");
-
-            if (Registry_checkbox.Checked)
-            {
-                modifier.RemoveOldConfigRegs();
-                // Values from both hives go into Registry rows with root -1. Windows Installer
-                // places root -1 under HKCU for a per-user install and under HKLM for a
-                // per-computer one.
-                foreach (RegRoot regRoot in Enum.GetValues(typeof(RegRoot)).Cast<RegRoot>())
+                else
                 {
-                    SaveValuesFromRegKeyRecursively(modifier, regRoot, saveRegistryPath + saveRegistrySubKey);
+                    // The per-user properties are deleted so that values left by an earlier
+                    // customization of the same package do not stay behind.
+                    modifier.SetProperty("ALLUSERS", "1");
+                    modifier.DeleteProperty("INSTALLPERUSER");
+                    modifier.DeleteProperty("MSIINSTALLPERUSER");
+                }
 
-                    // The loop iterates over a snapshot of the shared list.
-                    foreach (String regValueName in saveAdditionalRegValues.ToArray())
+                // ADDLOCAL holds a comma-separated list of feature names, and each name must exist in
+                // the package's Feature table. PacketTagging is only added for the full agent.
+                if (LightAgent.Checked) // light agent
+                {
+                    modifier.SetProperty("ADDLOCAL", "ClientFiles,NonMUH");
+                }
+                else if (FullAgent.Checked) // full agent
+                {
+                    string addlocal_value = "ClientFiles,NonMUH,MADService";
+                    if (PacketTagging_checkbox.Checked)
                     {
-                        // These values are read only from directly under saveRegistryPath, not
-                        // from its subkeys. A null result means the key or value is missing, and
-                        // that name is skipped.
-                        String regValueForMSI = RegValueForMSI(regRoot, saveRegistryPath, regValueName);
-                        if (regValueForMSI != null)
+                        addlocal_value += ",PacketTagging";
+                    }
+                    modifier.SetProperty("ADDLOCAL", addlocal_value);
+                }
+                else if (MUH.Checked) // MUH
+                {
+                    modifier.SetProperty("ADDLOCAL", "ClientFiles,MultiUserHost,MADService");
+                    // The terminal server variants also copy the shared secret values. Their log lines
+                    // mask any value whose name starts with "SharedSecret".
+                    saveAdditionalRegValues.Add("SharedSecret");
+                    saveAdditionalRegValues.Add("SharedSecretBase64");
+                }
+                else if (MUH2.Checked) // MUH2
+                {
+                    modifier.SetProperty("ADDLOCAL", "ClientFiles,MultiUserHost2,MADService");
+                    saveAdditionalRegValues.Add("SharedSecret");
+                    saveAdditionalRegValues.Add("SharedSecretBase64");
+                }            
+                // LIMITUI=1 limits the installer to basic UI, and ARPNOMODIFY=1 removes Modify from
+                // Add/Remove Programs. Deleting them returns to the package's default behaviour.
+                if (Basic_UI.Checked)
+                {
+                    modifier.SetProperty("LIMITUI", "1");
+                    modifier.SetProperty("ARPNOMODIFY", "1");
+                }
+                else
+                {
+                    modifier.DeleteProperty("LIMITUI");
+                    modifier.DeleteProperty("ARPNOMODIFY");
+                }
+                Logger.Instance.Log("ModifyPackage: all properties modified in a new msi");
+
+                if (Registry_checkbox.Checked)
+                {
+                    modifier.RemoveOldConfigRegs();
+                    // Values from both hives go into Registry rows with root -1. Windows Installer
+                    // places root -1 under HKCU for a per-user install and under HKLM for a
+                    // per-computer one.
+                    foreach (RegRoot regRoot in Enum.GetValues(typeof(RegRoot)).Cast<RegRoot>())
+                    {
+                        SaveValuesFromRegKeyRecursively(modifier, regRoot, saveRegistryPath + saveRegistrySubKey);
+
+                        // The loop iterates over a snapshot of the shared list.
+                        foreach (String regValueName in saveAdditionalRegValues.ToArray())
                         {
-                            String loggedValue = regValueName.StartsWith("SharedSecret") ? "****" : regValueForMSI;
-                            Logger.Instance.Log("ModifyPackage: added a following additional registry: saveRegistryPath={0}, regValue={1}, regValueForMSI={2}, ComponentForRegistries={3}", saveRegistryPath, regValueName, loggedValue, ComponentForRegistries);
-                            modifier.AddRegValue(-1,
-                                saveRegistryPath, regValueName, regValueForMSI, ComponentForRegistries);
+                            // These values are read only from directly under saveRegistryPath, not
+                            // from its subkeys. A null result means the key or value is missing, and
+                            // that name is skipped.
+                            String regValueForMSI = RegValueForMSI(regRoot, saveRegistryPath, regValueName);
+                            if (regValueForMSI != null)
+                            {
+                                String loggedValue = regValueName.StartsWith("SharedSecret") ? "****" : regValueForMSI;
+                                Logger.Instance.Log("ModifyPackage: added a following additional registry: saveRegistryPath={0}, regValue={1}, regValueForMSI={2}, ComponentForRegistries={3}", saveRegistryPath, regValueName, loggedValue, ComponentForRegistries);
+                                modifier.AddRegValue(-1,
+                                    saveRegistryPath, regValueName, regValueForMSI, ComponentForRegistries);
+                            }
                         }
                     }
                 }
+                Logger.Instance.Log("ModifyPackage: all regestries modified in a new msi");
+                modifier.Commit();
+                modifier = null;
             }
-            Logger.Instance.Log("ModifyPackage: all regestries modified in a new msi");
-            modifier.Commit();
-            modifier = null;
+            catch (Exception ex)
+            {
+                // A failure in the package's tables or its commit is shown and the form closes,
+                // as for a failure to copy or open it, instead of ending the program.
+                MessageBox.Show(ex.Message);
+                this.Invoke(completedDelegate, false);
+                return;
+            }
 
             this.Invoke(completedDelegate, true);
         }

@@ -54,17 +54,23 @@ namespace IAConfigTool.Tests
             AssertProperties(saved, "ALLUSERS=1", "INSTALLPERUSER=", "MSIINSTALLPERUSER=", "ADDLOCAL=ClientFiles,NonMUH,MADService,PacketTagging", "LIMITUI=1", "ARPNOMODIFY=1");
             AssertProperties(package, "ALLUSERS=", "ADDLOCAL=");
 
-            // Saved over itself: the package is edited in place.
-            form = Open(saved);
+            // Saved over itself, typed in another form: the package is edited in place.
+            form = Open(Path.Combine(Path.GetDirectoryName(saved), ".", Path.GetFileName(saved)));
             Click(form, "Full_UI");
             Assert.Contains(Saved, Save(form, saved));
             AssertProperties(saved, "ALLUSERS=2", "INSTALLPERUSER=1", "MSIINSTALLPERUSER=1", "ADDLOCAL=ClientFiles,NonMUH", "LIMITUI=", "ARPNOMODIFY=");
 
-            // A package that cannot be opened: its error is shown and the window closes.
+            // A package that cannot be opened, or one whose Registry table is missing when the
+            // configuration is copied: its error is shown and the window closes.
             string notPackage = Path.ChangeExtension(package, ".txt");
             File.WriteAllText(notPackage, "no package");
-            string error = Assert.Single(Save(Open(notPackage), Path.ChangeExtension(package, ".failed.msi")));
-            Assert.NotEqual(Saved, error);
+            string noRegistry = BuildPackage();
+            Run("msibuild", noRegistry + " -q \"DROP TABLE Registry\"");
+            foreach (string failing in new[] { notPackage, noRegistry })
+            {
+                string error = Assert.Single(Save(Open(failing), Path.ChangeExtension(package, ".failed.msi")));
+                Assert.NotEqual(Saved, error);
+            }
         }
 
         [Fact]
