@@ -69,7 +69,7 @@ namespace IAConfigTool
             InitializeComponent();
             // The box starts as a folder path, so Save reports a missing file until a file is
             // chosen.
-            MSIBrowseTextBox.Text = (Application.StartupPath.ToString() + "\\");
+            MSIBrowseTextBox.Text = (Application.StartupPath + "\\");
             // Setting this fires per_user_CheckedChanged, which selects Light and disables the
             // other agent types.
             per_user.Checked = true;
@@ -321,7 +321,7 @@ namespace IAConfigTool
                     // Values from both hives go into Registry rows with root -1. Windows Installer
                     // places root -1 under HKCU for a per-user install and under HKLM for a
                     // per-computer one.
-                    foreach (RegRoot regRoot in Enum.GetValues(typeof(RegRoot)).Cast<RegRoot>())
+                    foreach (RegRoot regRoot in Enum.GetValues(typeof(RegRoot)))
                     {
                         SaveValuesFromRegKeyRecursively(modifier, regRoot, saveRegistryPath + saveRegistrySubKey);
 
@@ -446,7 +446,7 @@ namespace IAConfigTool
             }
             else
             {
-                openFileDialog.InitialDirectory = Application.StartupPath.ToString();
+                openFileDialog.InitialDirectory = Application.StartupPath;
             }
             if (openFileDialog.ShowDialog() == DialogResult.OK)
             {
